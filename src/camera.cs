@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class CameraFollow : MonoBehaviour
+
+{
+    private float timer;
+
+    // Use this for initialization
+    void Start()
+    {
+      
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        // Clamping before the key checks keeps the speed within 0 to 1.7; increments added this
+        // frame only take effect after next frame's clamp.
+        timer = Mathf.Clamp(timer, 0, 1.7f);
+
+        //right.
+        if (Input.GetKey(KeyCode.RightArrow))
+        {
+            timer += Time.deltaTime;
+        }
+        if (Input.GetKeyUp(KeyCode.RightArrow))
+        {
+            timer = 0.3f;
+        }
+        //left.
+        if (Input.GetKeyDown(KeyCode.LeftArrow))
+        {
+            timer = 0.04f;
+        }
+        
+
+
+        // Moves right by timer*0.7 units per frame, so at the 1.7 cap that is 1.19 units each
+        // frame.
+        transform.Translate(timer*0.7f, 0, 0);
+    }
+}
+
+public class camera : MonoBehaviour
+{
+    public Transform player;
+    private Vector3 offset;
+    public float transition;
+
+    void Start()
+    {
+        // Offset is captured once at start, so the initial camera placement sets the follow
+        // distance.
+        offset = transform.position - player.position;
+    }
+
+    void Update()
+    {
+        Vector3 k = player.position + offset;
+        transform.position = Vector3.Lerp(transform.position, k, transition);
+        // Height is pinned to 1 regardless of the player's vertical position.
+        transform.position = new Vector3(transform.position.x, 1f, transform.position.z);
+    }
+}
