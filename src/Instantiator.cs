@@ -21,7 +21,6 @@ public class Instantiator : MonoBehaviour
 		{
 			// Spawns at this object's x with a random height between -4 and 3.
 			Vector3 fix = new Vector3 (transform.position.x, Random.Range (-4f, 3f), -0.2f);
-			Quaternion spawnRotation = Quaternion.identity;
 			Instantiate (obstacle, fix, transform.rotation);
 
 			// Delay is re-rolled each wave, between min and max seconds.

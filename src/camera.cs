@@ -57,8 +57,7 @@ public class camera : MonoBehaviour
 
     void Update()
     {
-        Vector3 k = player.position + offset;
-        transform.position = Vector3.Lerp(transform.position, k, transition);
+        transform.position = Vector3.Lerp(transform.position, player.position + offset, transition);
         // Height is pinned to 1 regardless of the player's vertical position.
         transform.position = new Vector3(transform.position.x, 1f, transform.position.z);
     }

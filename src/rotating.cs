@@ -62,7 +62,7 @@ public class rotating : MonoBehaviour
         base.transform.Rotate(0f, 0f, this.timer * 10f);
         // A hit within raylong means the ball latched, so it is reparented here and the previous
         // anchor is hidden.
-        if (Physics.Raycast(base.transform.position, this.rayball.transform.position - base.transform.position, out this.hit, this.raylong, (int)this.floorMask))
+        if (Physics.Raycast(base.transform.position, this.rayball.transform.position - base.transform.position, out this.hit, this.raylong, this.floorMask))
         {
             this.rayball.transform.parent = base.gameObject.transform;
             this.previous.SetActive(false);
@@ -89,7 +89,7 @@ public class rotating : MonoBehaviour
         {
             this.direction = -1;
         }
-        this.movement = Vector3.up * (float)this.direction * this.updownspeed * Time.deltaTime;
+        this.movement = Vector3.up * this.direction * this.updownspeed * Time.deltaTime;
         base.transform.position = base.transform.position + this.movement;
     }
 }

@@ -86,7 +86,7 @@ public class rotating2 : MonoBehaviour
         {
             this.direction = -1;
         }
-        this.movement = Vector3.up * (float)this.direction * this.updownspeed * Time.deltaTime;
+        this.movement = Vector3.up * this.direction * this.updownspeed * Time.deltaTime;
         base.transform.position = base.transform.position + this.movement;
     }
 }
