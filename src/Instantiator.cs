@@ -20,8 +20,8 @@ public class Instantiator : MonoBehaviour
 		for(int i = 0; i < 2000; i++)
 		{
 			// Spawns at this object's x with a random height between -4 and 3.
-			Vector3 fix = new Vector3 (transform.position.x, Random.Range (-4f, 3f), -0.2f);
-			Instantiate (obstacle, fix, transform.rotation);
+			Vector3 spawnPosition = new Vector3 (transform.position.x, Random.Range (-4f, 3f), -0.2f);
+			Instantiate (obstacle, spawnPosition, transform.rotation);
 
 			// Delay is re-rolled each wave, between min and max seconds.
 			yield return new WaitForSeconds (Random.Range(min,max));

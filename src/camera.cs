@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraFollow : MonoBehaviour
 
 {
-    private float timer;
+    private float speed;
 
     // Use this for initialization
     void Start()
@@ -17,28 +17,28 @@ public class CameraFollow : MonoBehaviour
 
         // Clamping before the key checks keeps the speed within 0 to 1.7; increments added this
         // frame only take effect after next frame's clamp.
-        timer = Mathf.Clamp(timer, 0, 1.7f);
+        speed = Mathf.Clamp(speed, 0, 1.7f);
 
         //right.
         if (Input.GetKey(KeyCode.RightArrow))
         {
-            timer += Time.deltaTime;
+            speed += Time.deltaTime;
         }
         if (Input.GetKeyUp(KeyCode.RightArrow))
         {
-            timer = 0.3f;
+            speed = 0.3f;
         }
         //left.
         if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
-            timer = 0.04f;
+            speed = 0.04f;
         }
         
 
 
-        // Moves right by timer*0.7 units per frame, so at the 1.7 cap that is 1.19 units each
+        // Moves right by speed*0.7 units per frame, so at the 1.7 cap that is 1.19 units each
         // frame.
-        transform.Translate(timer*0.7f, 0, 0);
+        transform.Translate(speed*0.7f, 0, 0);
     }
 }
 

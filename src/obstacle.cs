@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class obstacle : MonoBehaviour
 {
-	float random;
+	float speed;
 	public GameObject rayball;
 	// Use this for initialization
 	void Start()
     {
-		random = -0.4f;
+		speed = -0.4f;
 	}
 	
 	// Update is called once per frame
 	void Update()
     {
 		// Fixed step per frame, so scroll speed depends on frame rate.
-		transform.Translate (random, 0f, 0f);
+		transform.Translate (speed, 0f, 0f);
 	
 
     }

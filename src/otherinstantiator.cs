@@ -20,7 +20,7 @@ public class otherinstantiator :MonoBehaviour
 	void SpawnObject()
 	{
 		// Height range tops out at 2.6, lower than in Instantiator.
-		Vector3 fix = new Vector3 (transform.position.x, Random.Range (-4f, 2.6f), -0.2f);
-		Instantiate (obstacle, fix, transform.rotation);
+		Vector3 spawnPosition = new Vector3 (transform.position.x, Random.Range (-4f, 2.6f), -0.2f);
+		Instantiate (obstacle, spawnPosition, transform.rotation);
 	}
 }

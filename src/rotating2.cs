@@ -16,13 +16,13 @@ public class rotating2 : MonoBehaviour
 
     private AudioSource source;
 
-    private bool throt;
+    private bool played;
 
     private bool test;
 
     public float raylong;
 
-    private float timer;
+    private float speed;
 
     public float push;
 
@@ -34,17 +34,17 @@ public class rotating2 : MonoBehaviour
     {
         this.line = base.GetComponent<LineRenderer>();
         this.source = base.GetComponent<AudioSource>();
-        this.timer = 0.1f;
+        this.speed = 0.1f;
     }
 
     private void Update()
     {
         // Clamped before this frame's touch change, so the spin briefly exceeds 0.13–0.4 by one
         // frame's step. The starting 0.1 becomes 0.13 here.
-        this.timer = Mathf.Clamp(this.timer, 0.13f, 0.4f);
+        this.speed = Mathf.Clamp(this.speed, 0.13f, 0.4f);
         if (Input.touchCount > 0 && Input.GetTouch(0).position.x > Screen.width / 2)
         {
-            this.timer += Time.deltaTime;
+            this.speed += Time.deltaTime;
         }
         if (Input.touchCount > 0)
         {
@@ -53,11 +53,11 @@ public class rotating2 : MonoBehaviour
             {
                 // Slowing is 2.7 times faster than speeding up. A touch exactly at mid-screen
                 // changes nothing.
-                this.timer -= Time.deltaTime * 2.7f;
+                this.speed -= Time.deltaTime * 2.7f;
             }
         }
         // The negative factor spins opposite to rotating, about 1.3–4 degrees per frame.
-        base.transform.Rotate(0f, 0f, this.timer * -10f);
+        base.transform.Rotate(0f, 0f, this.speed * -10f);
         // A hit means the ball latched, so it is reparented here and the previous anchor is
         // hidden.
         if (Physics.Raycast(base.transform.position, this.rayball.transform.position - base.transform.position, out this.hit, this.raylong, this.floorMask))
@@ -70,11 +70,11 @@ public class rotating2 : MonoBehaviour
                 this.line.SetPosition(0, base.transform.position);
                 this.line.SetPosition(1, this.rayball.transform.position);
             }
-            // throt keeps the latch sound to a single play.
-            if (!this.throt)
+            // The latch sound plays only once.
+            if (!this.played)
             {
                 this.source.Play();
-                this.throt = true;
+                this.played = true;
             }
         }
         // The direction flips only after leaving -5..2, so it overshoots slightly.
